@@ -46,7 +46,7 @@ namespace WindowsFormsApplication2
     }
     class UserReg
     {
-         public static string Sqlconn = "server=203.0.113.10;database=renkou;uid=sa;pwd=<password>";//数据库地址
+         public static string Sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["renkou"].ConnectionString;//数据库地址
         public static int Lno = 0;
         public static string getmachineinfo()
         {

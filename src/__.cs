@@ -15,7 +15,7 @@ namespace WindowsFormsApplication2
         private void 注册_Load(object sender, EventArgs e)
         {
             textBox1.Text = UserReg.getmachineinfo();
-            string conn = "server=203.0.113.10;database=renkou;uid=sa;pwd=<password>";
+            string conn = UserReg.Sqlconn;
             SqlConnection objconn = new SqlConnection(conn);
             SqlCommand sqlcmd = new SqlCommand("select * from userinfo where minfo like @minfo", objconn);
             sqlcmd.Parameters.AddWithValue("@minfo", textBox1.Text.Trim().ToString());
