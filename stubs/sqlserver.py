@@ -36,8 +36,8 @@ def result(cursor):
     for row in rows:
         out += b'\xD1'
         for value in row:
-            data = b'' if value is None else str(value).encode('utf-16-le')
-            out += struct.pack('<H', 0xFFFF) if value is None else struct.pack('<H', len(data)) + data
+            data = None if value is None else str(value).encode('utf-16-le')
+            out += b'\xFF\xFF' if data is None else struct.pack('<H', len(data)) + data
     return out + done(0x10, len(rows))
 
 
@@ -54,13 +54,13 @@ def read_parameters(data, pos):
         if maximum == 0xFFFF:
             total, = struct.unpack_from('<Q', data, pos)
             pos += 8
-            value = None if total == 0xFFFFFFFFFFFFFFFF else b''
-            while value is not None:
-                size, = struct.unpack_from('<I', data, pos)
-                value += data[pos + 4:pos + 4 + size]
-                pos += 4 + size
-                if size == 0:
-                    break
+            value = None
+            if total != 0xFFFFFFFFFFFFFFFF:
+                value, size = b'', None
+                while size != 0:
+                    size, = struct.unpack_from('<I', data, pos)
+                    value += data[pos + 4:pos + 4 + size]
+                    pos += 4 + size
         else:
             size, = struct.unpack_from('<H', data, pos)
             value = None if size == 0xFFFF else data[pos + 2:pos + 2 + size]
