@@ -15,10 +15,9 @@ namespace WindowsFormsApplication2
         private void 注册_Load(object sender, EventArgs e)
         {
             textBox1.Text = UserReg.getmachineinfo();
-            string conn = UserReg.Sqlconn;
-            SqlConnection objconn = new SqlConnection(conn);
+            SqlConnection objconn = new SqlConnection(UserReg.Sqlconn);
             SqlCommand sqlcmd = new SqlCommand("select * from userinfo where minfo like @minfo", objconn);
-            sqlcmd.Parameters.AddWithValue("@minfo", textBox1.Text.Trim().ToString());
+            sqlcmd.Parameters.AddWithValue("@minfo", textBox1.Text.Trim());
             objconn.Open();
             SqlDataReader reader = sqlcmd.ExecuteReader();
             Regdata rd = new Regdata();
@@ -34,11 +33,11 @@ namespace WindowsFormsApplication2
 
             if (rd.Userstyle == "1")
             {
-                label2.Text = "您当前是试用客户，您还可以试用" + rd.Freeno + "次,这是您第"+rd.Loginno.ToString()+"次登陆";
+                label2.Text = "您当前是试用客户，您还可以试用" + rd.Freeno + "次,这是您第"+rd.Loginno+"次登陆";
             }
             if (rd.Userstyle == "2")
             {
-                label2.Text = "您是正式用户，软件到期时间" + rd.Overdate + "这是您第" + rd.Loginno.ToString() + "次登陆";
+                label2.Text = "您是正式用户，软件到期时间" + rd.Overdate + "这是您第" + rd.Loginno + "次登陆";
             }
 
             objconn.Close();
